@@ -184,5 +184,16 @@ namespace FMsgBox.Tests {
             DialogResult result = Answer(() => FarsiMsgBox.Show("سلام", "عنوان", FarsiMsgBoxButtons.YesNo), form => form.Close());
             Assert.Equal(DialogResult.Cancel, result);
         }
+
+        [Fact]
+        public void SoundBeepsAsTheDialogLoads() {
+            FarsiMsgBox.Sound = true;
+            try {
+                DialogResult result = Answer(() => FarsiMsgBox.Show("خطا", "عنوان", FarsiMsgBoxButtons.OK, FarsiMsgBoxIcon.Error), form => Click(form, "btnCenter"));
+                Assert.Equal(DialogResult.OK, result);
+            } finally {
+                FarsiMsgBox.Sound = false;
+            }
+        }
     }
 }
