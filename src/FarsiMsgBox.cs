@@ -351,6 +351,7 @@ namespace FMsgBox {
             // Uses OK with no icon. The title is whatever titleOfForm currently holds.
             Form form = DesignForm(FarsiMsgBoxButtons.OK, FarsiMsgBoxIcon.None, FarsiMsgBoxDefaultButton.Button2);
             form.ShowDialog();
+            form.Dispose();
             // DialogResult comes from the clicked button's DialogResult. Closing the dialog any
             // other way gives Cancel, as ShowDialog does.
             return form.DialogResult;
@@ -366,6 +367,7 @@ namespace FMsgBox {
             textInForm = Text;
             Form form = DesignForm(Buttons, FarsiMsgBoxIcon.None, FarsiMsgBoxDefaultButton.Default);
             form.ShowDialog();
+            form.Dispose();
             return form.DialogResult;
         }
 
@@ -374,6 +376,7 @@ namespace FMsgBox {
             textInForm = Text;
             Form form = DesignForm(Buttons, Icon, FarsiMsgBoxDefaultButton.Default);
             form.ShowDialog();
+            form.Dispose();
             return form.DialogResult;
         }
 
@@ -382,6 +385,7 @@ namespace FMsgBox {
             textInForm = Text;
             Form form = DesignForm(Buttons, Icon, DefaultButton);
             form.ShowDialog();
+            form.Dispose();
             return form.DialogResult;
         }
 

@@ -57,7 +57,9 @@ namespace FMsgBox.Tests {
         public void PlainMessageShowsTitleTextAndOneOkButton() {
             string title = null, text = null, caption = null;
             int count = 0;
+            Form shown = null;
             DialogResult result = Answer(() => FarsiMsgBox.Show("پیام ساده", "عنوان ساده"), form => {
+                shown = form;
                 title = form.Text;
                 text = TextLabel(form).Text;
                 caption = form.Controls["btnCenter"].Text;
@@ -69,6 +71,7 @@ namespace FMsgBox.Tests {
             Assert.Equal("پیام ساده", text);
             Assert.Equal("تایید", caption);
             Assert.Equal(1, count);
+            Assert.True(shown.IsDisposed);
 
             string laterTitle = null;
             Answer(() => FarsiMsgBox.Show("پیام دیگر"), form => {
