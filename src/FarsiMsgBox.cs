@@ -313,35 +313,35 @@ namespace FMsgBox {
         private static void frmMessage_Load(object sender, EventArgs e) {
             switch (iconName) {
                 case "Hand":
-                    MessageBeep(0x10);
+                    MessageBeep(MB_ICONHAND);
                     return;
 
                 case "Excl":
-                    MessageBeep(0x30);
+                    MessageBeep(MB_ICONEXCLAMATION);
                     return;
 
                 case "Sh":
-                    MessageBeep(0x10);
+                    MessageBeep(MB_ICONHAND);
                     return;
 
                 case "Info":
-                    MessageBeep(0x40);
+                    MessageBeep(MB_ICONASTERISK);
                     return;
 
                 case "Ast":
-                    MessageBeep(0x40);
+                    MessageBeep(MB_ICONASTERISK);
                     return;
 
                 case "War":
-                    MessageBeep(0x30);
+                    MessageBeep(MB_ICONEXCLAMATION);
                     return;
 
                 case "Err":
-                    MessageBeep(0x10);
+                    MessageBeep(MB_ICONHAND);
                     return;
 
                 case "None":
-                    MessageBeep(0);
+                    MessageBeep(MB_OK);
                     return;
             }
         }
