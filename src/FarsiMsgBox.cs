@@ -95,7 +95,7 @@ namespace FMsgBox {
             button.Left = ((frmMessage.Width - 6) / 2) - (button.Width / 2);
             // btn2 always goes left of btnCenter and btn3 always goes right of it, each with a
             // 5-pixel gap.
-            for(byte i = 2; i <= Count; i = (byte)(i + 1)) {
+            for(byte i = 2; i <= Count; i++) {
                 MyButton button2 = new MyButton();
                 button2.Name = "btn" + i.ToString();
                 frmMessage.Controls.Add(button2);
