@@ -89,24 +89,24 @@ namespace FMsgBox {
         /// starts at 92 - 37 = 55, is shifted right by 39 to 94, and btn2 goes to 94 - 75 - 5 = 14.
         /// </summary>
         private static void DesignButtons(Form frmMessage, byte Count) {
-            MyButton button = new MyButton();
-            button.Name = "btnCenter";
-            frmMessage.Controls.Add(button);
-            button.Left = ((frmMessage.Width - 6) / 2) - (button.Width / 2);
+            MyButton centerButton = new MyButton();
+            centerButton.Name = "btnCenter";
+            frmMessage.Controls.Add(centerButton);
+            centerButton.Left = ((frmMessage.Width - 6) / 2) - (centerButton.Width / 2);
             // btn2 always goes left of btnCenter and btn3 always goes right of it, each with a
             // 5-pixel gap.
             for(byte i = 2; i <= Count; i++) {
-                MyButton button2 = new MyButton();
-                button2.Name = "btn" + i.ToString();
-                frmMessage.Controls.Add(button2);
+                MyButton sideButton = new MyButton();
+                sideButton.Name = "btn" + i.ToString();
+                frmMessage.Controls.Add(sideButton);
                 if(i == 2) {
                     if(Count == 2) {
-                        button.Left += button.Width / 2 + 2;
+                        centerButton.Left += centerButton.Width / 2 + 2;
                     }
-                    button2.Left = button.Left - button.Width - 5;
+                    sideButton.Left = centerButton.Left - centerButton.Width - 5;
                 } else {
-                    button2.Left = button.Left + button.Width + 5;
-                    button2.TabIndex = 0;
+                    sideButton.Left = centerButton.Left + centerButton.Width + 5;
+                    sideButton.TabIndex = 0;
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace FMsgBox {
         /// </summary>
         private static Form DesignForm(FarsiMsgBoxButtons Buttons, FarsiMsgBoxIcon Icon, FarsiMsgBoxDefaultButton DefaultButton) {
             Form form = new Form();
-            Label control = new Label();
+            Label label = new Label();
             form.Text = titleOfForm;
             // These enum values are cast straight across. FarsiMsgBoxBorderStyle and
             // FarsiMsgBoxPosition use the same numbers as FormBorderStyle and FormStartPosition,
@@ -130,23 +130,23 @@ namespace FMsgBox {
             form.RightToLeftLayout = true;
             form.RightToLeft = RightToLeft.Yes;
             form.StartPosition = (FormStartPosition)frmPos;
-            control.Text = textInForm;
-            control.AutoSize = true;
-            control.RightToLeft = RightToLeft.Yes;
-            control.Top = 10;
-            control.Font = new Font("Tahoma", 8f);
-            form.Controls.Add(control);
+            label.Text = textInForm;
+            label.AutoSize = true;
+            label.RightToLeft = RightToLeft.Yes;
+            label.Top = 10;
+            label.Font = new Font("Tahoma", 8f);
+            form.Controls.Add(label);
             // The label is AutoSize and has already been added, so its Width and Height reflect
             // the text here. The form is sized from them.
-            form.Width = control.Width + 0x19;
-            form.Height = control.Height + 90;
+            form.Width = label.Width + 0x19;
+            form.Height = label.Height + 90;
             if(Icon == FarsiMsgBoxIcon.None) {
-                control.Left = 10;
+                label.Left = 10;
             } else {
                 // Leaves room for the 10-pixel-offset icon on the left: the label starts at 55,
                 // and the form grows 50 wide and 10 high.
-                control.Top = 15;
-                control.Left = 0x37;
+                label.Top = 15;
+                label.Left = 0x37;
                 form.Width += 50;
                 form.Height += 10;
             }
