@@ -14,7 +14,7 @@ namespace FMsgBox {
         private const int MB_ICONEXCLAMATION = 0x30;
         private const int MB_ICONHAND = 0x10;
         private const int MB_OK = 0;
-        private static bool closeWith = false;
+        private static bool closedBefore = false;
         private static FarsiMsgBoxBorderStyle frmBorderStyle = FarsiMsgBoxBorderStyle.FixedDialog;
         private static FarsiMsgBoxPosition frmPos = FarsiMsgBoxPosition.CenterParent;
         private static string iconName = "None";
@@ -294,7 +294,7 @@ namespace FMsgBox {
                 }
             } catch {
             }
-            if(closeWith) {
+            if(closedBefore) {
                 form.DialogResult = DialogResult.Cancel;
             }
             form.SuspendLayout();
@@ -302,7 +302,7 @@ namespace FMsgBox {
         }
 
         private static void frmMessage_FormClosing(object sender, FormClosingEventArgs e) {
-            closeWith = true;
+            closedBefore = true;
         }
 
         /// <summary>
