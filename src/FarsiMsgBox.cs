@@ -57,7 +57,6 @@ namespace FMsgBox {
         /// names, nothing is drawn.
         /// </summary>
         private static void frmMessage_Paint(object sender, PaintEventArgs e) {
-#pragma warning disable 0618
             Rectangle destinationBounds = new Rectangle(10, 10, SystemIcons.Hand.Width, SystemIcons.Hand.Height);
             if(iconName == "Hand") {
                 e.Graphics.DrawIcon(SystemIcons.Hand, destinationBounds);
@@ -80,7 +79,6 @@ namespace FMsgBox {
             } else if(iconName == "Win") {
                 e.Graphics.DrawIcon(SystemIcons.WinLogo, destinationBounds);
             }
-#pragma warning restore 0618
         }
 
         /// <summary>
